@@ -1,0 +1,33 @@
+public class DGameEntity
+{
+	public int				Idx;
+	public int				CurrentGold;
+	public int				GameStartCount;
+	public LocalData.SETTEI Settei;
+	public LocalData.MODE	CurrentMode;
+	public int				CurrentMedal;
+	public int				BigBonusCount;
+	public int				NBigBonusCount;
+	public int				SBigBonusCount;
+	public int				RegBonusCount;
+	public LocalData.BONUS_TYPE	CompBonusFlg;
+	public LocalData.BONUS_TYPE	NowBonus;
+	public int				BonusGameCount;
+	public int				BonusBellCount;
+	public int				BonusSuikaCount;
+	public int				RemainingZoneCount;
+	public int				PresageGameCount;
+	public int				CommitBonusCount;
+	public LocalData.PRESAGE_MODE PresageMode;
+	public int				Box1Status;
+	public int				Box2Status;
+	public int				Box3Status;
+	public int				Box4Status;
+	public int				Box5Status;
+	public int				Box6Status;
+	public int				Box7Status;
+	public int				OpenSetteiFlg;
+	public int				OpenSettei1;
+	public int				OpenSettei2;
+	public int				OpenSettei3;
+}
