@@ -64,7 +64,7 @@ public class AchievementDispController : MonoBehaviour {
      * ========================================*/
     private void dispBeforeTran() {
         if (_localData.aryAchieve != null && _localData.aryAchieve.Count > 0) {
-            List<MAchievementEntity> selectResultEntitys = _mAchievementAccs.selectData(MAchievementAccess.SELECT_PATERN.M_ACHIEVEMENT_SELECT_BY_KEY, _localData.aryAchieve[0], 0, 0);
+            List<MAchievementEntity> selectResultEntitys = _mAchievementAccs.selectData(MAchievementAccess.SELECT_PATERN.M_ACHIEVEMENT_SELECT_BY_KEY, (int)_localData.aryAchieve[0], 0, 0);
             
             if (selectResultEntitys.Count > 0) {
                 _currentDispAchievementEntity = selectResultEntitys[0];
@@ -103,7 +103,7 @@ public class AchievementDispController : MonoBehaviour {
     public void dispAchievementAfterTran() {
         /********** DBへINSERT **********/
         DAchievementEntity insEntity = new DAchievementEntity();
-        insEntity.AchievementNo = _localData.aryAchieve[0];
+        insEntity.AchievementNo = (int)_localData.aryAchieve[0];
         insEntity.CompleteYear = System.DateTime.Now.Year;
         insEntity.CompleteMonth = System.DateTime.Now.Month;
         insEntity.CompleteDay = System.DateTime.Now.Day;

@@ -182,7 +182,7 @@ public class DataController : MonoBehaviour {
                 //告知ゲーム数を決定
                 _localData.dGameEntity.PresageGameCount = _lotTran.lotZentyoGameCountKoyakuHit(_localData.dGameEntity.RemainingZoneCount);
                 //告知モードを決定
-                _localData.dGameEntity.PresageMode = UnityEngine.Random.Range(0, 100) <= 50 ? LocalData.PRESAGE_MODE.AO_SEVEN : LocalData.PRESAGE_MODE.AKA_SEVEN;
+                _localData.dGameEntity.PresageMode = UnityEngine.Random.Range(0, 100) <= 50 ? LocalData.PRESAGE_MODE.A : LocalData.PRESAGE_MODE.B;
 
                 //ボーナスがダイレクト当たり演出かどうか
                 _localData.bonusDirectHit = _lotTran.judgeBonusDirectHit(_localData.dGameEntity.RemainingZoneCount, _localData.dGameEntity.PresageGameCount, false);
@@ -204,7 +204,7 @@ public class DataController : MonoBehaviour {
         if(_localData.dGameEntity.PresageGameCount <= 0 && _localData.pushToPeka == true) {
             _localData.pushEffect = LocalData.PUSH_EFFECT_PATERN.PEKA;
         } else {
-            _localData.pushEffect = _localData.pekaNow ? LocalData.PUSH_EFFECT_PATERN.PUSH_EFFECT_NUM_ZERO : _lotTran.lotPushButtonEffectPatern(_localData.dGameEntity.CurrentMode, _localData.dGameEntity.PresageGameCount, _localData.dGameEntity.PresageMode, _localData.dGameEntity.CompBonusFlg, _localData.compKoyaku);
+            _localData.pushEffect = _localData.pekaNow ? LocalData.PUSH_EFFECT_PATERN.NONE : _lotTran.lotPushButtonEffectPatern(_localData.dGameEntity.CurrentMode, _localData.dGameEntity.PresageGameCount, _localData.dGameEntity.PresageMode, _localData.dGameEntity.CompBonusFlg, _localData.compKoyaku);
         }
 
         //コヤクがBIGの時は、通常を強制的に抜ける

@@ -452,7 +452,7 @@ public class MainSceneController : MonoBehaviour {
 
 
             //押せ！ボタン押し順演出の判定フラグがOFFの場合
-            if (_localData.pushEffect == LocalData.PUSH_EFFECT.OFF) {
+            if (_localData.pushEffect == LocalData.PUSH_EFFECT_PATERN.NONE) {
 
                 //押せ！ボタン表示なし           
             }
