@@ -236,6 +236,9 @@ public class AchievementCheckUtil : MonoBehaviour {
 				AchievementNo = _checkBonusCountGrandTotal(_localData.dHistoryEntity.TotalRegBonus + _localData.dHistoryEntity.TotalNBigBonus + _localData.dHistoryEntity.TotalSBigBonus +
 					_localData.dGameEntity.RegBonusCount + _localData.dGameEntity.NBigBonusCount + _localData.dGameEntity.SBigBonusCount);
 				break;
+			case MAchievementAccess.ACHIEVE_TYPE.ACHIEVE_GET_MEDAL_GRAND_TOTAL:
+				AchievementNo = _checkGetMedalGrandTotal(val);
+				break;
 
 		}
 		return AchievementNo;

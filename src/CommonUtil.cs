@@ -101,22 +101,22 @@ public class CommonUtil : MonoBehaviour {
 
 		switch (timeStamp) {
 			case TIME_STAMP.TARGET_YEAR:
-
+				target_value = System.DateTime.Now.Year;
 				break;
 			case TIME_STAMP.TARGET_MONTH:
-
+				target_value = System.DateTime.Now.Month;
 				break;
 			case TIME_STAMP.TARGET_DAY:
-
+				target_value = System.DateTime.Now.Day;
 				break;
 			case TIME_STAMP.TARGET_HOUR:
-
+				target_value = System.DateTime.Now.Hour;
 				break;
 			case TIME_STAMP.TARGET_MINUTE:
-
+				target_value = System.DateTime.Now.Minute;
 				break;
 			case TIME_STAMP.TARGET_SEC:
-
+				target_value = System.DateTime.Now.Second;
 				break;
 		}
 

@@ -75,7 +75,7 @@ public class PleaseReviewController : MonoBehaviour {
             gda.updateData(DGameDataAccess.UPDATE_TARGET.TARGET_CURRENT_GOLD, 1, resultCurrentGold);
         }
 
-        TitleDispController gameDispController = GameObject.Find("ObjTitleManager").GetComponent<TitleDispController>();
+        TitleDispController gameDispController = GameObject.Find("Canvas").GetComponent<TitleDispController>();
         gameDispController.dispCurrentGold();
     }
 

@@ -1,6 +1,6 @@
 /*
  * Shows the machine's Settei level as an image when this object starts. It reads LocalData from
- * the scene object named ObjGameData, maps SETTEI_1 through SETTEI_6 to the PayOutNum1 to
+ * the scene object named ObjGameSceneManager, maps SETTEI_1 through SETTEI_6 to the PayOutNum1 to
  * PayOutNum6 sprites under Resources/Images/Num/PayOutNum, and assigns the sprite it finds.
  */
 using UnityEngine;
@@ -34,7 +34,7 @@ public class ResultOpenSetteiController : MonoBehaviour
     private void dispOpenSetteiNum()
     {
         // If that object carries no LocalData component, the image is left unchanged.
-        LocalData localData = GameObject.Find("ObjGameData").GetComponent<LocalData>();
+        LocalData localData = GameObject.Find("ObjGameSceneManager").GetComponent<LocalData>();
         if (null == localData)
         {
             return;

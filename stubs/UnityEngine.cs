@@ -123,6 +123,8 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
+
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Host.AllObjects()) if (go.name == name && go.activeInHierarchy) return go;
