@@ -5,6 +5,7 @@
  *                                     to the named object (active or not), then frames run
  *   wait <seconds>                    play that much simulated time
  *   look                              print what is on the screen
+ * An optional argument seeds Random for a repeatable run: dotnet run --project example -- 7
  */
 using System;
 using System.Globalization;
@@ -19,8 +20,10 @@ public static class Program
     /// <summary>How long the frames run after a tap.</summary>
     public const float TapTime = 0.5f;
 
-    public static void Main()
+    /// <summary>An optional argument seeds Random for a repeatable run.</summary>
+    public static void Main(string[] args)
     {
+        if (args.Length > 0) UnityEngine.Random.InitState(int.Parse(args[0]));
         Scenes.Register();
         Scenes.Boot();
         Host.Run(1f);

@@ -77,7 +77,7 @@ public static class Scenes
         TextMeshProUGUI gold = Txt("TxtCurrentGold", canvasObj);
         GameObject menu = BuildTitleMenu(canvasObj, manager, gold);
 
-        Image adMovieComp = Img("ImgAdMovieComp", canvasObj);
+        Image adMovieComp = Img("ImgAdMovieComp", canvasObj, "ImgAdMovieComp");
         Set(disp, "pnlMenu", menu, "objUtil", util, "imgAdMovieComp", adMovieComp, "txtCurrentGold", gold);
         GameObject alert = Obj("PnlAlert", canvasObj, false);
         Set(disp, "pnlAlert", alert);
@@ -157,7 +157,11 @@ public static class Scenes
     private static GameObject BuildAchievementReward()
     {
         GameObject reward = Obj("ObjAchievementReward", null);
-        Fill(reward.AddComponent<AchievementRewardController>(), reward);
+        AchievementRewardController ctrl = reward.AddComponent<AchievementRewardController>();
+        TextMeshProUGUI etc = Txt("TxtAchievementRewardEtc", reward);
+        etc.text = "etc.";
+        Set(ctrl, "txtAchievementRewardEtc", etc);
+        Fill(ctrl, reward);
         return reward;
     }
 
@@ -248,7 +252,7 @@ public static class Scenes
     private static void BuildEffects(EffectController effect, GameObject pnlMain)
     {
         GameObject announce = Obj("ObjBonusAnnounce", pnlMain);
-        GameObject lightCircle = Obj("ObjBonusLightCircle", pnlMain);
+        GameObject lightCircle = Obj("ObjBonusLightCircle", pnlMain, false);
         lightCircle.AddComponent<CanvasGroup>();
         GameObject scroll = Obj("ObjScroll", pnlMain);
         scroll.AddComponent<Animator>();

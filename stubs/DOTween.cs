@@ -90,6 +90,8 @@ namespace DG.Tweening
 
         public static Sequence Sequence() { return Add(new Sequence()); }
 
+        public static void KillAll() { _tweens.Clear(); }
+
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
             float from = 0;
