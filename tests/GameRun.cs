@@ -59,7 +59,19 @@ public static class GameRun
     public static T Get<T>(string objectName) { return Host.FindAny(objectName).GetComponent<T>(); }
     public static string Text(string objectName) { return Get<TMP_Text>(objectName).text; }
     public static bool Shown(string objectName) { GameObject go = Host.FindAny(objectName); return go != null && go.activeInHierarchy; }
-    public static void Sql(string sql) { new SqliteDatabase(GlobalData.DB_NM).ExecuteNonQuery(sql); }
+    /// <summary>Runs test SQL on the game's database, values bound as $0, $1 ...</summary>
+    public static void Sql(string sql, params object[] values)
+    {
+        string path = Path.Combine(Application.persistentDataPath, GlobalData.DB_NM);
+        using (var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + path + ";Pooling=False"))
+        {
+            connection.Open();
+            var command = connection.CreateCommand();
+            command.CommandText = sql;
+            for (int i = 0; i < values.Length; i++) command.Parameters.AddWithValue("$" + i, values[i]);
+            command.ExecuteNonQuery();
+        }
+    }
 
     /// <summary>What the stand-ins and Debug.Log print while the action runs.</summary>
     public static string Printed(Action action)

@@ -9,7 +9,7 @@ public class GameTests
 {
     private static LocalData Local { get { return GameRun.Get<LocalData>("ObjGameSceneManager"); } }
     private static ReelController Reel(string lcr) { return GameRun.Get<ReelController>("ImgReel" + lcr); }
-    private static void Open(int serviceNo) { GameRun.Sql("Update M_Service Set OpenFlg = 1 Where ServiceNo = " + serviceNo); }
+    private static void Open(int serviceNo) { GameRun.Sql("Update M_Service Set OpenFlg = 1 Where ServiceNo = $0", serviceNo); }
 
     /// <summary>Stops the first game (its lamp lights) and the next one, which aligns the bonus.</summary>
     private static void PlayToBonus()
@@ -37,11 +37,11 @@ public class GameTests
     {
         for (int seed = 1; seed <= 4; seed++)
         {
-            GameRun.Game(() => { GameRun.Sql("Update D_Game Set GameStartCount = 20"); Open(16); }, seed);
+            GameRun.Game(() => { GameRun.Sql("Update D_Game Set GameStartCount = $0", 20); Open(16); }, seed);
             Assert.Equal(LocalData.SETTEI.SETTEI_6, Local.dGameEntity.Settei);
             Assert.Equal(2, Local.dGameEntity.CommitBonusCount);
         }
-        GameRun.Title(() => { GameRun.Sql("Update D_Game Set GameStartCount = 20"); Open(16); }, 2);
+        GameRun.Title(() => { GameRun.Sql("Update D_Game Set GameStartCount = $0", 20); Open(16); }, 2);
         GameRun.Tap("ObjTitleTap", "tapServiceSetting");
         GameRun.Tap("ObjTitleTap", "tapStart");
         Host.Run(3f);
@@ -187,7 +187,7 @@ public class GameTests
     [Fact]
     public void SettlementPaysGoldAtTheServiceRateShowsTheSettingAndStoresTheReturn()
     {
-        GameRun.Game(() => { GameRun.Sql("Update D_Game Set CurrentGold = 7, GameStartCount = 2"); Open(4); Open(12); Open(8); Open(15); });
+        GameRun.Game(() => { GameRun.Sql("Update D_Game Set CurrentGold = $0, GameStartCount = $1", 7, 2); Open(4); Open(12); Open(8); Open(15); });
         LocalData local = Local;
         local.dGameEntity.CurrentMedal = 240;
         local.dGameEntity.RegBonusCount = 2;
@@ -210,7 +210,7 @@ public class GameTests
     [Fact]
     public void SettlementFadesTheBgmAndLeavesNoTitleFlagUnderThreeHundredMedals()
     {
-        GameRun.Game(() => GameRun.Sql("Update D_Game Set GameStartCount = 1"));
+        GameRun.Game(() => GameRun.Sql("Update D_Game Set GameStartCount = $0", 1));
         AudioManager.Instance.PlayBGM("bgm_a", 0.9f);
         Local.dGameEntity.CurrentMedal = 299;
         GameRun.Tap("ObjMainTapManager", "tapSeisan");

@@ -8,15 +8,15 @@ using Xunit;
 /// <summary>The title jobs, through the scenes as the example builds them.</summary>
 public class TitleTests
 {
-    private static void Open(int serviceNo) { GameRun.Sql("Update M_Service Set OpenFlg = 1 Where ServiceNo = " + serviceNo); }
+    private static void Open(int serviceNo) { GameRun.Sql("Update M_Service Set OpenFlg = 1 Where ServiceNo = $0", serviceNo); }
 
     [Fact]
     public void TitleShowsGoldServiceButtonClosedSettingsAdMovieAndBanner()
     {
         GameRun.Title(() =>
         {
-            GameRun.Sql("Update D_Game Set CurrentGold = 1234");
-            GameRun.Sql("Update D_History Set PlayGameCount = 6");
+            GameRun.Sql("Update D_Game Set CurrentGold = $0", 1234);
+            GameRun.Sql("Update D_History Set PlayGameCount = $0", 6);
             Open(5);    // close settings 1-2
             Open(15);   // ad-free
         });
@@ -32,7 +32,7 @@ public class TitleTests
     [Fact]
     public void AdMovieButtonOnlyAtPlayCountsOverFiveInThrees()
     {
-        GameRun.Title(() => GameRun.Sql("Update D_History Set PlayGameCount = 7"));
+        GameRun.Title(() => GameRun.Sql("Update D_History Set PlayGameCount = $0", 7));
         Assert.False(GameRun.Shown("BtnAdMovie"));
         Assert.True(AdfurikunUtility.instance.bannerAd[0].visible);
     }
@@ -76,7 +76,7 @@ public class TitleTests
     [Fact]
     public void ShopRefusesWithoutGoldOrTwiceAndOpensTheNextRankWhenSoldOut()
     {
-        GameRun.Title(() => GameRun.Sql("Update D_Game Set CurrentGold = 60"));
+        GameRun.Title(() => GameRun.Sql("Update D_Game Set CurrentGold = $0", 60));
         GameRun.Tap("ObjTitleTap", "clickServiceShop");
         GameRun.Tap("PnlServiceShop", "tapServiceBuyButton");
         Assert.Equal("Not enough gold", GameRun.Text("TxtAlert"));
@@ -117,7 +117,7 @@ public class TitleTests
         GameRun.Title(() =>
         {
             for (int no = 1; no <= 12; no++) Open(no);
-            GameRun.Sql("Update D_Game Set CurrentGold = 2000");
+            GameRun.Sql("Update D_Game Set CurrentGold = $0", 2000);
         });
         GameRun.Tap("ObjTitleTap", "clickServiceShop");
         GameRun.Tap("PnlServiceShop", "tapDownRankButton", "4");
@@ -151,7 +151,7 @@ public class TitleTests
     [Fact]
     public void HistoryShowsTheStoredTotals()
     {
-        GameRun.Title(() => GameRun.Sql("Update D_History Set PlayGameCount = 12, TotalRegBonus = 4, MaxGetMedal = 2500"));
+        GameRun.Title(() => GameRun.Sql("Update D_History Set PlayGameCount = $0, TotalRegBonus = $1, MaxGetMedal = $2", 12, 4, 2500));
         GameRun.Tap("ObjTitleTap", "clickHistory");
         Assert.Equal(("12", "4", "2500"), (GameRun.Text("TxtPlayGameCount"), GameRun.Text("TxtTotalRegBonus"), GameRun.Text("TxtMaxGetMedal")));
         GameRun.Tap("PnlHistory", "closeHistory");
@@ -202,7 +202,7 @@ public class TitleTests
         int[] earned = { 1, 2, 3, 4, 5, 8, 22 };   // ranks 1, 2, 3, 4, 1, 2, 4
         GameRun.Title(() =>
         {
-            GameRun.Sql("Update D_Game Set CurrentGold = 5");
+            GameRun.Sql("Update D_Game Set CurrentGold = $0", 5);
             foreach (int no in earned)
                 new DAchievementAccess().insertData(new DAchievementEntity { AchievementNo = no, CompleteYear = 2026, CompleteMonth = 12, CompleteDay = 18 });
         });
@@ -222,7 +222,7 @@ public class TitleTests
     [Fact]
     public void AdMovieTurnsIntoTheMarkAndTheNextGameDrawsAHighSetting()
     {
-        GameRun.Title(() => GameRun.Sql("Update D_History Set PlayGameCount = 9"));
+        GameRun.Title(() => GameRun.Sql("Update D_History Set PlayGameCount = $0", 9));
         GameRun.Tap("ObjTitleTap", "tapAdMovie");
         Assert.False(GameRun.Shown("BtnAdMovie"));
         Assert.True(GameRun.Shown("ImgAdMovieComp"));
@@ -242,7 +242,7 @@ public class TitleTests
     [Fact]
     public void ReviewRequestAfterTheSeventhPlayIsStoredAndLeadsToTheStore()
     {
-        GameRun.Game(() => GameRun.Sql("Update D_Game Set GameStartCount = 6"));
+        GameRun.Game(() => GameRun.Sql("Update D_Game Set GameStartCount = $0", 6));
         GameRun.Tap("ObjMainTapManager", "tapSeisan");
         Host.Run(2f);
         GameRun.Tap("PnlResult", "tapToTitle");
@@ -258,7 +258,7 @@ public class TitleTests
     [Fact]
     public void ReviewDialogPaysThirtyGoldForTheStoreOrClosesForNextTime()
     {
-        GameRun.Title(() => GameRun.Sql("Update D_Game Set CurrentGold = 100"));
+        GameRun.Title(() => GameRun.Sql("Update D_Game Set CurrentGold = $0", 100));
         GameRun.Tap("PnlPleaseReview", "SetActive", "true");
         Assert.Equal("AlertPleaseReview", GameRun.Get<Image>("ImgReviewText").sprite.name);
         Assert.Equal(1, new MSystemAccess().selectData(MSystemAccess.SELECT_PATERN.M_SYSTEM_SELECT_ALL)[0].ReviewFlg);
@@ -272,7 +272,7 @@ public class TitleTests
     [Fact]
     public void InterstitialShowsOnTheTitleAfterASettlementOfThreeHundredMedals()
     {
-        GameRun.Game(() => GameRun.Sql("Update D_Game Set GameStartCount = 1"));
+        GameRun.Game(() => GameRun.Sql("Update D_Game Set GameStartCount = $0", 1));
         GameRun.Get<LocalData>("ObjGameSceneManager").dGameEntity.CurrentMedal = 300;
         GameRun.Tap("ObjMainTapManager", "tapSeisan");
         Host.Run(2f);
