@@ -15,7 +15,7 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public enum Ease { Unset, Linear }
+    public enum Ease { Linear }
 
     public abstract class Tween
     {

@@ -25,7 +25,7 @@ namespace GoogleMobileAds.Api
 {
     using GoogleMobileAds.Common;
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public sealed class AdSize
     {

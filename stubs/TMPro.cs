@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace TMPro
 {
-    public enum TextAlignmentOptions { TopLeft, Top, Center, Left, Right }
+    public enum TextAlignmentOptions { Center }
 
     public class TMP_Text : UnityEngine.UI.Graphic
     {

@@ -29,7 +29,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         public static void Destroy(Object obj) { if (!IsNull(obj)) Host.destroyQueue.Add(obj); }
 
@@ -54,7 +53,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
     }
 
     public sealed class GameObject : Object
@@ -217,10 +215,6 @@ namespace UnityEngine
             set { localPosition = parent == null ? value : value - parent.position; }
         }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             bool was = gameObject.activeInHierarchy;
@@ -276,7 +270,6 @@ namespace UnityEngine
 
         /// <summary>Exceptions thrown by the game's message methods, logged as the engine would.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
-        public static float Time { get { return time; } }
         public static string ActiveScene { get { return activeScene; } }
 
         public static void RegisterScene(string sceneName, Action builder) { scenes[sceneName] = builder; }
@@ -506,7 +499,6 @@ namespace UnityEngine
         private static System.Random _random = new System.Random();
         public static void InitState(int seed) { _random = new System.Random(seed); }
         public static int Range(int min, int max) { return max <= min ? min : _random.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)_random.NextDouble() * (max - min); }
     }
 
     public static class Resources
@@ -637,7 +629,7 @@ namespace UnityEngine
     public class Renderer : Component { public Material sharedMaterial { get; set; } }
     public sealed class MeshRenderer : Renderer { }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { MiddleCenter }
 
     public sealed class TextMesh : Component
     {
@@ -669,8 +661,6 @@ namespace UnityEngine
 
         public void SetBool(string parameter, bool value) { Set(parameter, value); }
         public void SetInteger(string parameter, int value) { Set(parameter, value); }
-        public bool GetBool(string parameter) { return _parameters.TryGetValue(parameter, out object v) && (bool)v; }
-        public int GetInteger(string parameter) { return _parameters.TryGetValue(parameter, out object v) ? (int)v : 0; }
 
         private void Set(string parameter, object value)
         {
@@ -695,7 +685,7 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+    public enum TextureFormat { RGB24 = 3 }
 
     public sealed class Texture2D : Object
     {

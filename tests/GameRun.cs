@@ -18,7 +18,7 @@ public static class GameRun
         UnityEngine.Random.InitState(seed);
         DG.Tweening.DOTween.KillAll();
         if (!_registered) { Scenes.Register(); _registered = true; }
-        GlobalData global = UnityEngine.Object.FindObjectOfType<GlobalData>();
+        GlobalData global = GameObject.Find("ObjGlobalData")?.GetComponent<GlobalData>();
         if (global != null)
         {
             global.serviceIsOn = true;

@@ -138,11 +138,11 @@ public class TitleTests
             access.updateDateTime(2, 2026, 12, 18, 9, 0, 0);
         });
         GameRun.Tap("ObjTitleTap", "clickAchievement");
-        Transform content = Host.FindAny("ScrollViewContent").transform;
-        Assert.Equal(28, content.childCount);
-        Assert.Equal("----/--/--", content.GetChild(0).Find("TxtCompDt").GetComponent<TMP_Text>().text);
-        Assert.Equal("2026/12/18", content.GetChild(1).Find("TxtCompDt").GetComponent<TMP_Text>().text);
-        Assert.Equal("10 plays", content.GetChild(1).Find("TxtAchievementNm").GetComponent<TMP_Text>().text);
+        Transform[] rows = Host.FindAny("ScrollViewContent").transform.Cast<Transform>().ToArray();
+        Assert.Equal(28, rows.Length);
+        Assert.Equal("----/--/--", rows[0].Find("TxtCompDt").GetComponent<TMP_Text>().text);
+        Assert.Equal("2026/12/18", rows[1].Find("TxtCompDt").GetComponent<TMP_Text>().text);
+        Assert.Equal("10 plays", rows[1].Find("TxtAchievementNm").GetComponent<TMP_Text>().text);
         Assert.Equal("complete:3%", GameRun.Text("TxtCompletePercent"));
         GameRun.Tap("PnlAchievement", "closeAchievement");
         Assert.False(GameRun.Shown("PnlAchievement"));
