@@ -215,9 +215,8 @@ public static class Scenes
         Fill(dataDisp, header);
 
         GameObject pushObj = Obj("ObjPushButton", canvas);
-        PushButtonController push = pushObj.AddComponent<PushButtonController>();
-        Set(push, "objGameSceneMngr", manager);
-        Fill(push, pushObj);
+        Button pushButton = Btn("BtnPushButton", pushObj, "BtnPushButton");
+        Set(pushObj.AddComponent<PushButtonController>(), "objGameSceneMngr", manager, "btnPushButton", pushButton);
 
         GameObject payOutObj = Obj("ObjPayOut", canvas);
         Set(payOutObj.AddComponent<PayOutController>(), "objUtil", util, "objMainMangaer", manager, "deleyTime", 0.05f);
@@ -230,7 +229,7 @@ public static class Scenes
         BuildEffects(effect, pnlMain);
 
         Set(mainDisp, "objDataBellCount", bellCount, "objDataSuikaCount", suikaCount, "objPushButton", pushObj,
-            "btnPush", push.GetType().GetField("btnPushButton", Flags).GetValue(push) is Button b ? b.gameObject : null);
+            "btnPush", pushButton.gameObject);
         Fill(mainDisp, canvas);
 
         GameObject achievementObj = Obj("ObjAchievement", canvas);
@@ -254,17 +253,17 @@ public static class Scenes
         GameObject announce = Obj("ObjBonusAnnounce", pnlMain);
         GameObject lightCircle = Obj("ObjBonusLightCircle", pnlMain, false);
         lightCircle.AddComponent<CanvasGroup>();
+        GameObject circle = Img("ImgBonusLightCircle", lightCircle, "ImgBonusLightCircle").gameObject;
+        circle.AddComponent<Animator>();
         GameObject scroll = Obj("ObjScroll", pnlMain);
         scroll.AddComponent<Animator>();
         GameObject compKoyaku = Obj("ObjCompKoyaku", pnlMain);
         Set(effect, "pnlMain", pnlMain, "objBonusAnnounce", announce, "objBonusLightCircle", lightCircle,
-            "objScroll", scroll, "objCompKoyaku", compKoyaku);
+            "objScroll", scroll, "objCompKoyaku", compKoyaku, "imgBonusLightCircle", circle);
         Fill(effect, announce, "imgBonusAnnounce", "imgBonusAnnounceEffect");
-        Fill(effect, lightCircle, "imgBonusLightCircle");
         Fill(effect, scroll, "imgScrollBackGround", "imgScroll", "imgScrollText");
         Fill(effect, compKoyaku, "imgCompKoyaku1", "imgCompKoyaku2", "imgCompKoyaku3");
         Fill(effect, pnlMain);
-        ((GameObject)effect.GetType().GetField("imgBonusLightCircle", Flags).GetValue(effect)).AddComponent<Animator>();
     }
 
     private static GameObject BuildResult(GameObject canvas, GameObject manager, GameObject util)
