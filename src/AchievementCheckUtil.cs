@@ -626,7 +626,9 @@ public class AchievementCheckUtil : MonoBehaviour {
 						(int)MAchievementAccess.ACHIEVE_TYPE.ACHIEVE_GET_MEDAL_GRAND_TOTAL);
 
 					if (ls_mEntity.Count > 0) {
-						if (ls_mEntity[0].CompleteFlg == 0) {
+						// 表示待ち・表示済みの実績は返さない
+						if (ls_mEntity[0].CompleteFlg == 0 && !_localData.aryAchieve.Contains(ls_mEntity[0].AchievementNo)
+							&& !_dAchievementAccs.checkDataExist(ls_mEntity[0].AchievementNo)) {
 							AchievementNo = ls_mEntity[0].AchievementNo;
 							isFin = true;
 						}

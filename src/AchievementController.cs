@@ -154,12 +154,11 @@ public class AchievementController : MonoBehaviour {
     {
         scrollViewContent.transform.localPosition = new Vector2(0.0f, 0.0f);
 
-        // The content height is 80 per entry of the serialized objAchievement array, not per clone
-        // created in instantiateAchievementObjct.
+        // The content height is 80 per clone that instantiateAchievementObjct created.
         scrollViewContent.gameObject.GetComponent<RectTransform>().sizeDelta
             = new Vector2(
                 scrollViewContent.gameObject.GetComponent<RectTransform>().sizeDelta.x,
-                80 * this.objAchievement.Length
+                80 * scrollViewContent.transform.childCount
             );
 
         // Children are placed top-down from y = -50, spaced SPACE (75) apart at -50, -125, -200

@@ -161,6 +161,7 @@ public class CommonUtil : MonoBehaviour {
 
 		// 使わなくなった画像を削除する
 		Destroy(texture);
+		Destroy(clipTex);
 
 		if (File.Exists(texture_url))
 		{

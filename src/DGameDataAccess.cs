@@ -56,6 +56,7 @@ public class DGameDataAccess
     private const string CURRENT_MODE = "CurrentMode";
     private const string CURRENT_MEDAL = "CurrentMedal";
     private const string BIG_BONUS_COUNT = "BigBonusCount";
+    private const string NBIG_BONUS_COUNT = "NBigBonusCount";
     private const string SBIG_BONUS_COUNT = "SBigBonusCount";
     private const string REG_BONUS_COUNT = "RegBonusCount";
     private const string COMP_BONUS_FLG = "CompBonusFlg";
@@ -280,6 +281,9 @@ public class DGameDataAccess
                 break;
             case UPDATE_TARGET.TARGET_BIG_BONUS_COUNT:
                 ret += DGameDataAccess.BIG_BONUS_COUNT;
+                break;
+            case UPDATE_TARGET.TARGET_NBIG_BONUS_COUNT:
+                ret += DGameDataAccess.NBIG_BONUS_COUNT;
                 break;
             case UPDATE_TARGET.TARGET_SBIG_BONUS_COUNT:
                 ret += DGameDataAccess.SBIG_BONUS_COUNT;

@@ -100,6 +100,8 @@ public class EffectController : MonoBehaviour
 
 	public void lightOnKakuteiLamp(LocalData.PEKA_PATERN pekaPatern, bool playSound = true)
 	{
+		_lampLSeq.Kill();
+		_lampRSeq.Kill();
 		imgKakuteiLampBaseL.color = new Color(1, 1, 1);
 		imgKakuteiLampBaseR.color = new Color(1, 1, 1);
 		
@@ -439,7 +441,7 @@ public class EffectController : MonoBehaviour
 		
 		seq
 			.Append(rectTrans.DOScale(targetScale, scaleDurSec1).SetEase(Ease.Linear))
-			.Append(rectTrans.DOScale(targetScale, scaleDurSec2))
+			.Append(rectTrans.DOScale(defScale, scaleDurSec2))
 			.Append(
 				DOTween.ToAlpha(
 							  ()      => targetObject.GetComponent<Image>().color,
@@ -518,6 +520,8 @@ public class EffectController : MonoBehaviour
 				targetZoneLEDLight.GetComponent<Image>().color = Color.red;
 				break;
 		}
+		Color ledColor = targetZoneLEDLight.GetComponent<Image>().color;
+		targetZoneLEDLight.GetComponent<Image>().color = new Color(ledColor.r, ledColor.g, ledColor.b, 0);
 
 		float zoneLedOnDurTime = 0.1f;
 		

@@ -367,7 +367,7 @@ public class LotTransaction : MonoBehaviour
                 break;
         }
 
-        if (borderRate >= Random.Range(0,100))
+        if (borderRate > Random.Range(0,100))
         {
             result = lotCompBonus(currentMode);
         }

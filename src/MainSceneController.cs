@@ -1158,7 +1158,7 @@ public class MainSceneController : MonoBehaviour {
             _localData.dGameEntity.CompBonusFlg = _lotTran.lotCompBonus(_localData.dGameEntity.CurrentMode);
 
         //メダル3000枚超の場合
-        }else if(_localData.dGameEntity.CurrentMedal > 3000){
+        }else if(_localData.dGameEntity.CurrentMedal > 3000 && _localData.dGameEntity.GameStartCount <= 3){
 
             //ゲームスタート回数が3回以下の場合
             if (_localData.dGameEntity.GameStartCount <= 3) {
@@ -1171,7 +1171,7 @@ public class MainSceneController : MonoBehaviour {
             }
 
         //メダル6000枚超の場合
-        } else if (_localData.dGameEntity.CurrentMedal > 6000) {
+        } else if (_localData.dGameEntity.CurrentMedal > 6000 && _localData.dGameEntity.GameStartCount <= 6) {
             if (_localData.dGameEntity.GameStartCount <= 6) {
 
                 _localData.dGameEntity.CompBonusFlg = LocalData.BONUS_TYPE.BONUS_NONE;
@@ -1181,7 +1181,7 @@ public class MainSceneController : MonoBehaviour {
             }
 
         //メダル9000枚超の場合
-        } else if (_localData.dGameEntity.CurrentMedal > 9000) {
+        } else if (_localData.dGameEntity.CurrentMedal > 9000 && _localData.dGameEntity.GameStartCount <= 9) {
             if (_localData.dGameEntity.GameStartCount <= 9) {
 
                 _localData.dGameEntity.CompBonusFlg = LocalData.BONUS_TYPE.BONUS_NONE;

@@ -3,10 +3,10 @@
  * medals into gold, credits it, decides which ad or review prompt to show on returning to the
  * title, and fills the digit images for the bonus and medal totals. A chain of DOTween delays
  * drives the rest: after one second the gold panel slides and fades in, then changingGoldIncrement
- * counts the displayed gold up one step per tick. When the count passes the target, the optional
- * level announcement and the return button appear. The count-up reads _currentDispChangingGold,
- * _changingGoldIncrementDuration and LocalData.changingGold, and dispResult sets all three before
- * the chain starts.
+ * counts the displayed gold up one step per tick. When the count passes the target, the payout is
+ * shown, and the optional level announcement and the return button appear. The count-up reads
+ * _currentDispChangingGold, _changingGoldIncrementDuration and LocalData.changingGold, and
+ * dispResult sets all three before the chain starts.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -447,9 +447,10 @@ public class ResultController : MonoBehaviour
     private void changingGoldIncrement(int changingGold, int incrementVal)
     {
         // The counter is raised before the delay, so the check after the delay tests the next
-        // value to show, and each tick schedules the next until that value exceeds the target. For
-        // a payout of 60 with step 2 it shows 2, 4 and so on up to 60, then stops at 62. A payout
-        // of 0 goes straight to changingGoldIncrementAfter with no sound and the text left at 0.
+        // value to show, and each tick schedules the next until that value exceeds the target; then
+        // the payout itself is shown. For a payout of 61 with step 2 it shows 2, 4 and so on up to
+        // 60, then 61. A payout of 0 goes straight to changingGoldIncrementAfter with no sound and
+        // the text left at 0.
         this._currentDispChangingGold += incrementVal;
         DOVirtual.DelayedCall(this._changingGoldIncrementDuration,
         () =>
@@ -463,6 +464,7 @@ public class ResultController : MonoBehaviour
             }
             else
             {
+                this.txtGetGold.text = changingGold.ToString();
                 this.changingGoldIncrementAfter();
             }
         });

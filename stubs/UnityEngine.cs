@@ -208,6 +208,7 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
         public Transform parent { get; private set; }
+        public int childCount { get { return children.Count; } }
 
         public Vector3 position
         {

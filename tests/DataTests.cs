@@ -40,6 +40,8 @@ public class DataTests
         Assert.Equal(0, game.CurrentGold);
 
         access.updateData(DGameDataAccess.UPDATE_TARGET.TARGET_CURRENT_GOLD, 1, 500);
+        access.updateData(DGameDataAccess.UPDATE_TARGET.TARGET_NBIG_BONUS_COUNT, 1, 3);
+        Assert.Equal(3, new SqliteDatabase(GlobalData.DB_NM).ExecuteQuery("Select NBigBonusCount From D_Game").Rows[0]["NBigBonusCount"]);
         game.GameStartCount = 4;
         game.Settei = LocalData.SETTEI.SETTEI_3;
         game.CurrentGold = 500;

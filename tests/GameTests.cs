@@ -117,6 +117,8 @@ public class GameTests
         Assert.True(GameRun.Shown("PnlResult"), Program.Look());
         Assert.True(local.dGameEntity.RemainingZoneCount <= 0);
         Assert.Equal(local.dGameEntity.CurrentMedal / 10, local.changingGold);
+        Host.Run(8f);
+        Assert.Equal(local.changingGold.ToString(), GameRun.Text("TxtGetGold"));
     }
 
     [Fact]

@@ -79,11 +79,34 @@ public class RulesTests
         Assert.InRange(Suikas(LocalData.SETTEI.SETTEI_1), 140, 260);
         Assert.InRange(Suikas(LocalData.SETTEI.SETTEI_6), 330, 470);
         Assert.Equal(LocalData.MODE.MODE_D, lot.lotNextMode(LocalData.MODE.MODE_D, LocalData.SETTEI.SETTEI_1));
+        Assert.Equal(0, Enumerable.Range(0, 1000).Count(_ => lot.lotCompBonus(LocalData.MODE.MODE_A, LocalData.KOYAKU.NONE) != LocalData.BONUS_TYPE.BONUS_NONE));
 
         Random.InitState(9);
         LocalData.KOYAKU[] zone = Enumerable.Range(0, 65536).Select(_ => lot.lotZoneKoyaku()).ToArray();
         Assert.InRange(zone.Count(k => k == LocalData.KOYAKU.REPLAY), 8600, 9800);   // 9216 of 65536
         Assert.InRange(zone.Count(k => k == LocalData.KOYAKU.SUIKA), 1800, 2300);    // 2048 of 65536
+    }
+
+    [Fact]
+    public void ZoneStartDrawsABonusUnlessManyMedalsCameInFewPlays()
+    {
+        GameRun.Game();
+        LocalData local = Manager<LocalData>();
+        MainSceneController main = Manager<MainSceneController>();
+        int Bonuses(int medals, int plays)
+        {
+            return Enumerable.Range(0, 40).Count(_ =>
+            {
+                local.dGameEntity.CommitBonusCount = 0;
+                local.dGameEntity.CurrentMode = LocalData.MODE.MODE_D;
+                local.dGameEntity.CurrentMedal = medals;
+                local.dGameEntity.GameStartCount = plays;
+                main.startZoneTran();
+                return local.dGameEntity.CompBonusFlg != LocalData.BONUS_TYPE.BONUS_NONE;
+            });
+        }
+        Assert.InRange(Bonuses(3500, 4), 15, 40);
+        Assert.Equal(0, Bonuses(7000, 6));
     }
 
     [Fact]
@@ -109,6 +132,11 @@ public class RulesTests
         Assert.Equal(-1, check.checkAchievement(MAchievementAccess.ACHIEVE_TYPE.ACHIEVE_GET_MEDAL_GRAND_TOTAL, 999));
 
         LocalData local = Manager<LocalData>();
+        local.aryAchieve.Add(No(17, 1000));   // its pop-up is waiting
+        Assert.Equal(-1, check.checkAchievement(MAchievementAccess.ACHIEVE_TYPE.ACHIEVE_GET_MEDAL_GRAND_TOTAL, 1500));
+        local.aryAchieve.Clear();
+        new DAchievementAccess().insertData(new DAchievementEntity { AchievementNo = No(17, 1000) });   // its pop-up stored it
+        Assert.Equal(-1, check.checkAchievement(MAchievementAccess.ACHIEVE_TYPE.ACHIEVE_GET_MEDAL_GRAND_TOTAL, 1500));
         local.dHistoryEntity.TotalRegBonus = 9;
         local.dGameEntity.RegBonusCount = 1;
         Assert.Equal(No(16, 10), check.checkAchievement(MAchievementAccess.ACHIEVE_TYPE.ACHIEVE_BONUS_COUNT_GRAND_TOTAL, 0));

@@ -140,6 +140,7 @@ public class TitleTests
         GameRun.Tap("ObjTitleTap", "clickAchievement");
         Transform[] rows = Host.FindAny("ScrollViewContent").transform.Cast<Transform>().ToArray();
         Assert.Equal(28, rows.Length);
+        Assert.Equal(80 * 28, Host.FindAny("ScrollViewContent").GetComponent<RectTransform>().sizeDelta.y);
         Assert.Equal("----/--/--", rows[0].Find("TxtCompDt").GetComponent<TMP_Text>().text);
         Assert.Equal("2026/12/18", rows[1].Find("TxtCompDt").GetComponent<TMP_Text>().text);
         Assert.Equal("10 plays", rows[1].Find("TxtAchievementNm").GetComponent<TMP_Text>().text);
