@@ -3,10 +3,10 @@
  * medals into gold, credits it, decides which ad or review prompt to show on returning to the
  * title, and fills the digit images for the bonus and medal totals. A chain of DOTween delays
  * drives the rest: after one second the gold panel slides and fades in, then changingGoldIncrement
- * counts the displayed gold up one step per tick. When the count passes the target, the payout is
- * shown, and the optional level announcement and the return button appear. The count-up reads
- * _currentDispChangingGold, _changingGoldIncrementDuration and LocalData.changingGold, and
- * dispResult sets all three before the chain starts.
+ * counts the displayed gold up one step per tick and ends on the payout; then the optional
+ * level announcement and the return button appear. The count-up reads _currentDispChangingGold,
+ * _changingGoldIncrementDuration and LocalData.changingGold, and dispResult sets all three before
+ * the chain starts.
  */
 using UnityEngine;
 using UnityEngine.UI;
