@@ -50,7 +50,7 @@ public class ReelController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        _reelHeight = 120 * 8;
+        _reelHeight = KOYAKU_HEIGHT * KOYAKU_NUM;
         this.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(this.gameObject.GetComponent<RectTransform>().sizeDelta.x, _reelHeight);
         _defaultReelYPos = _reelHeight / 2 - (KOYAKU_HEIGHT * 1.5f);
         _lastReelYPos = -_reelHeight / 2 + (KOYAKU_HEIGHT * 1.5f);
