@@ -342,20 +342,20 @@ public class DataController : MonoBehaviour {
     public void setBonusRemainingCount(LocalData.BONUS_TYPE bonusType) {
         switch (bonusType) {
             case LocalData.BONUS_TYPE.BONUS_REG:
-                _localData.remainingBonusGame = 8;
+                _localData.remainingBonusGame = LocalData.BONUS_GAME_REG_COUNT;
                 break;
             case LocalData.BONUS_TYPE.BONUS_N_BIG:
                 if(SingletonMonoBehaviour<GlobalData>.Instance.serviceIsOn == true) {
-                    _localData.remainingBonusGame = 30 + _serviceCheckUtil.getPlusBigBonusGame();
+                    _localData.remainingBonusGame = LocalData.BONUS_GAME_NBIG_COUNT + _serviceCheckUtil.getPlusBigBonusGame();
                 } else {
-                    _localData.remainingBonusGame = 30;
+                    _localData.remainingBonusGame = LocalData.BONUS_GAME_NBIG_COUNT;
                 }
                 break;
             case LocalData.BONUS_TYPE.BONUS_S_BIG:
                 if (SingletonMonoBehaviour<GlobalData>.Instance.serviceIsOn == true) {
-                    _localData.remainingBonusGame = 50 + _serviceCheckUtil.getPlusSBigBonusGame();
+                    _localData.remainingBonusGame = LocalData.BONUS_GAME_SBIG_COUNT + _serviceCheckUtil.getPlusSBigBonusGame();
                 } else {
-                    _localData.remainingBonusGame = 50;
+                    _localData.remainingBonusGame = LocalData.BONUS_GAME_SBIG_COUNT;
                 }
                 break;
         }
