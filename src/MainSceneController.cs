@@ -1119,7 +1119,7 @@ public class MainSceneController : MonoBehaviour {
         _localData.dGameEntity.PresageMode = LocalData.PRESAGE_MODE.NONE;
 
         //セットゾーン数値
-        _localData.dGameEntity.RemainingZoneCount = 7;
+        _localData.dGameEntity.RemainingZoneCount = LocalData.ZONE_GAME_COUNT;
 
         //ボーナス当選抽選をするような初期化
         _localData.dGameEntity.CompBonusFlg = LocalData.BONUS_TYPE.BONUS_NONE;
